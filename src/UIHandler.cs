@@ -123,7 +123,7 @@ public class UIHandler : MonoBehaviour
 
 	string TimeFormat(float time){
 		// For example, 125.7 gives 2 minutes and 5 seconds, shown as "02:05".
-		int min = (int)Mathf.Floor (time / 60);
+		int min = ((int)time) / 60;
 		int sec = ((int)time) % 60;
 		return string.Format ("{0:00}:{1:00}", min, sec);
 	}
