@@ -344,7 +344,7 @@ namespace UnityEngine
 				Send(b, "Update");
 			}
 			foreach (Routine routine in routines.ToArray()) {
-				if (routine.due <= Time.time && routines.Contains(routine) && !Advance(routine)) {
+				if (routine.due <= Time.time && !Advance(routine)) {
 					routines.Remove(routine);
 				}
 			}
