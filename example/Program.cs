@@ -13,7 +13,6 @@ using UnityEngine.UI;
 /// </summary>
 public static class Program {
 
-	const float frame = 0.02f;
 	static readonly string[] savedKeys = new[] { "Levels", "Earning", "Sound", "ControlType", "HandCycle" }
 		.Concat (Scenes.vehiclePrice.Select ((price, i) => "Vehicle" + i))
 		.Concat (Scenes.partPrice.Select ((price, i) => "House" + i)).ToArray ();
@@ -30,7 +29,7 @@ public static class Program {
 	static void Step(Action input){
 		var (settings, objects) = Snapshot ();
 		input ();
-		Engine.Frame (frame);
+		Engine.Frame (Scenes.frame);
 		var (newSettings, newObjects) = Snapshot ();
 		foreach (var (key, value) in newSettings) {
 			if (settings [key] != value) {
@@ -53,9 +52,7 @@ public static class Program {
 		try {
 			switch (words [0]) {
 			case "wait":
-				for (int i = (int)Math.Round (float.Parse (words [1]) / frame); i > 0; i--) {
-					Engine.Frame (frame);
-				}
+				Scenes.Wait (float.Parse (words [1]));
 				return;
 			case "enter":
 				Enter (words [1]);

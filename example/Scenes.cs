@@ -9,6 +9,7 @@ using UnityEngine.UI;
 /// </summary>
 public static class Scenes {
 
+	public const float frame = 0.02f;
 	public static readonly string[] buildList = { "MM", "House", "LS", "Garage", "Level" };
 	public static readonly int[] vehiclePrice = { 0, 2000, 5000, 9000 };
 	public static readonly int[] partPrice = { 500, 800, 1000, 1000, 1000, 1000, 2500, 700, 1200, 1200, 1500, 3000 };
@@ -28,6 +29,13 @@ public static class Scenes {
 		new GameObject ("AdsManager").AddComponent<AdsManager> ();
 		Engine.Frame (0);
 		SceneManager.LoadScene (scene);
+	}
+
+	// Runs frames for the given seconds.
+	public static void Wait(float seconds){
+		for (int i = (int)System.Math.Round (seconds / frame); i > 0; i--) {
+			Engine.Frame (frame);
+		}
 	}
 
 	static void Build(string scene){

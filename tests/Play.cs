@@ -1,4 +1,4 @@
-using System;
+global using static Scenes;
 using System.Linq;
 using StartApp;
 using UnityEngine;
@@ -27,14 +27,8 @@ public abstract class Play {
 		foreach (var (key, value) in saved) {
 			PlayerPrefs.SetInt (key, value);
 		}
-		Scenes.Boot (scene);
-		Wait (0.02f);
-	}
-
-	protected static void Wait(float seconds){
-		for (int i = (int)Math.Round (seconds / 0.02f); i > 0; i--) {
-			Engine.Frame (0.02f);
-		}
+		Boot (scene);
+		Wait (frame);
 	}
 
 	protected static T Script<T>(){
