@@ -60,11 +60,11 @@ public class House : MonoBehaviour {
 			{
 			// The price is parsed from the label text of the button's first child, so while a part
 			// is unbought that label must hold a plain integer.
-			int kids = System.Convert.ToInt32(AllButtons [i].transform.GetChild (0).GetComponent<Text> ().text);
+			int cost = System.Convert.ToInt32(AllButtons [i].transform.GetChild (0).GetComponent<Text> ().text);
 			// The check uses >=, so an exact balance still buys the part and leaves zero cash.
-			if(PlayerPrefs.GetInt("Earning")>=kids)
+			if(PlayerPrefs.GetInt("Earning")>=cost)
 			{
-				PlayerPrefs.SetInt("Earning",PlayerPrefs.GetInt("Earning") - kids);
+				PlayerPrefs.SetInt("Earning",PlayerPrefs.GetInt("Earning") - cost);
 			TotalEarning.text = PlayerPrefs.GetInt("Earning").ToString();
 			// A "House"+index value of 1 marks a part as owned. UpdateUI and updateHouse read the
 			// same keys, so index i must mean the same part in AllButtons, in Home's children and
@@ -88,10 +88,10 @@ public class House : MonoBehaviour {
 		{		
 			if(PlayerPrefs.GetInt("Levels")>3)
 			{
-			int wifi = System.Convert.ToInt32(AllButtons [i].transform.GetChild (0).GetComponent<Text> ().text);
-			if(PlayerPrefs.GetInt("Earning")>=wifi)
+			int cost = System.Convert.ToInt32(AllButtons [i].transform.GetChild (0).GetComponent<Text> ().text);
+			if(PlayerPrefs.GetInt("Earning")>=cost)
 			{
-				PlayerPrefs.SetInt("Earning",PlayerPrefs.GetInt("Earning") - wifi);
+				PlayerPrefs.SetInt("Earning",PlayerPrefs.GetInt("Earning") - cost);
 				TotalEarning.text = PlayerPrefs.GetInt("Earning").ToString();
 			PlayerPrefs.SetInt("House"+i,1);
 			UpdateUI();
@@ -114,10 +114,10 @@ public class House : MonoBehaviour {
 		{
 			if(PlayerPrefs.GetInt("Levels")>3)
 			{
-			int d = System.Convert.ToInt32(AllButtons [i].transform.GetChild (0).GetComponent<Text> ().text);
-			if(PlayerPrefs.GetInt("Earning")>=d)
+			int cost = System.Convert.ToInt32(AllButtons [i].transform.GetChild (0).GetComponent<Text> ().text);
+			if(PlayerPrefs.GetInt("Earning")>=cost)
 			{
-				PlayerPrefs.SetInt("Earning",PlayerPrefs.GetInt("Earning") - d);
+				PlayerPrefs.SetInt("Earning",PlayerPrefs.GetInt("Earning") - cost);
 				TotalEarning.text = PlayerPrefs.GetInt("Earning").ToString();
 				PlayerPrefs.SetInt("House"+i,1);
 				UpdateUI();
@@ -138,10 +138,10 @@ public class House : MonoBehaviour {
 		{		
 			if(PlayerPrefs.GetInt("Levels")>7)
 			{
-			int photo = System.Convert.ToInt32(AllButtons [i].transform.GetChild (0).GetComponent<Text> ().text);
-			if(PlayerPrefs.GetInt("Earning")>=photo)
+			int cost = System.Convert.ToInt32(AllButtons [i].transform.GetChild (0).GetComponent<Text> ().text);
+			if(PlayerPrefs.GetInt("Earning")>=cost)
 			{
-				PlayerPrefs.SetInt("Earning",PlayerPrefs.GetInt("Earning") - photo);
+				PlayerPrefs.SetInt("Earning",PlayerPrefs.GetInt("Earning") - cost);
 				TotalEarning.text = PlayerPrefs.GetInt("Earning").ToString();
 			PlayerPrefs.SetInt("House"+i,1);
 			UpdateUI();
@@ -162,10 +162,10 @@ public class House : MonoBehaviour {
 		{		
 			if(PlayerPrefs.GetInt("Levels")>3)
 			{
-			int bb = System.Convert.ToInt32(AllButtons [i].transform.GetChild (0).GetComponent<Text> ().text);
-			if(PlayerPrefs.GetInt("Earning")>=bb)
+			int cost = System.Convert.ToInt32(AllButtons [i].transform.GetChild (0).GetComponent<Text> ().text);
+			if(PlayerPrefs.GetInt("Earning")>=cost)
 			{
-				PlayerPrefs.SetInt("Earning",PlayerPrefs.GetInt("Earning") - bb);
+				PlayerPrefs.SetInt("Earning",PlayerPrefs.GetInt("Earning") - cost);
 				TotalEarning.text = PlayerPrefs.GetInt("Earning").ToString();
 			PlayerPrefs.SetInt("House"+i,1);
 			UpdateUI();
@@ -186,10 +186,10 @@ public class House : MonoBehaviour {
 		{		
 			if(PlayerPrefs.GetInt("Levels")>8)
 			{
-			int spiderOn = System.Convert.ToInt32(AllButtons [i].transform.GetChild (0).GetComponent<Text> ().text);
-			if(PlayerPrefs.GetInt("Earning")>=spiderOn)
+			int cost = System.Convert.ToInt32(AllButtons [i].transform.GetChild (0).GetComponent<Text> ().text);
+			if(PlayerPrefs.GetInt("Earning")>=cost)
 			{
-				PlayerPrefs.SetInt("Earning",PlayerPrefs.GetInt("Earning") - spiderOn);
+				PlayerPrefs.SetInt("Earning",PlayerPrefs.GetInt("Earning") - cost);
 				TotalEarning.text = PlayerPrefs.GetInt("Earning").ToString();
 			PlayerPrefs.SetInt("House"+i,1);
 			UpdateUI();
@@ -211,10 +211,10 @@ public class House : MonoBehaviour {
 		{		
 			if(PlayerPrefs.GetInt("Levels")>8)
 			{
-			int spaceman = System.Convert.ToInt32(AllButtons [i].transform.GetChild (0).GetComponent<Text> ().text);
-			if(PlayerPrefs.GetInt("Earning")>=spaceman)
+			int cost = System.Convert.ToInt32(AllButtons [i].transform.GetChild (0).GetComponent<Text> ().text);
+			if(PlayerPrefs.GetInt("Earning")>=cost)
 			{
-				PlayerPrefs.SetInt("Earning",PlayerPrefs.GetInt("Earning") - spaceman);
+				PlayerPrefs.SetInt("Earning",PlayerPrefs.GetInt("Earning") - cost);
 				TotalEarning.text = PlayerPrefs.GetInt("Earning").ToString();
 			PlayerPrefs.SetInt("House"+i,1);
 			UpdateUI();
@@ -235,10 +235,10 @@ public class House : MonoBehaviour {
 		{		
 			if(PlayerPrefs.GetInt("Levels")>6)
 			{
-			int car = System.Convert.ToInt32(AllButtons [i].transform.GetChild (0).GetComponent<Text> ().text);
-			if(PlayerPrefs.GetInt("Earning")>=car)
+			int cost = System.Convert.ToInt32(AllButtons [i].transform.GetChild (0).GetComponent<Text> ().text);
+			if(PlayerPrefs.GetInt("Earning")>=cost)
 			{
-				PlayerPrefs.SetInt("Earning",PlayerPrefs.GetInt("Earning") - car);
+				PlayerPrefs.SetInt("Earning",PlayerPrefs.GetInt("Earning") - cost);
 				TotalEarning.text = PlayerPrefs.GetInt("Earning").ToString();
 			PlayerPrefs.SetInt("House"+i,1);
 			UpdateUI();
@@ -259,10 +259,10 @@ public class House : MonoBehaviour {
 		{		
 			if(PlayerPrefs.GetInt("Levels")>8)
 			{
-			int robo = System.Convert.ToInt32(AllButtons [i].transform.GetChild (0).GetComponent<Text> ().text);
-			if(PlayerPrefs.GetInt("Earning")>=robo)
+			int cost = System.Convert.ToInt32(AllButtons [i].transform.GetChild (0).GetComponent<Text> ().text);
+			if(PlayerPrefs.GetInt("Earning")>=cost)
 			{
-				PlayerPrefs.SetInt("Earning",PlayerPrefs.GetInt("Earning") - robo);
+				PlayerPrefs.SetInt("Earning",PlayerPrefs.GetInt("Earning") - cost);
 				TotalEarning.text = PlayerPrefs.GetInt("Earning").ToString();
 			PlayerPrefs.SetInt("House"+i,1);
 			UpdateUI();
