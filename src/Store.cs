@@ -70,8 +70,8 @@ public class Store : MonoBehaviour {
 		// Lights the first vehicleIndex+2 spec bars, so index 3 lights 5. Each spec parent needs
 		// at least vehicles.Length+1 children or GetChild throws.
 		for (int j = 0; j < vehicleIndex + 2; j++) {
-			EngineSpecs.GetChild(j).transform.GetChild(0).gameObject.SetActive(true);
-			FuelSpecs.GetChild(j).transform.GetChild(0).gameObject.SetActive(true);
+			EngineSpecs.GetChild(j).GetChild(0).gameObject.SetActive(true);
+			FuelSpecs.GetChild(j).GetChild(0).gameObject.SetActive(true);
 		}
 	}
 
@@ -85,7 +85,7 @@ public class Store : MonoBehaviour {
 				TotalEarning.text = PlayerPrefs.GetInt ("Earning").ToString ();
 				// A price of 0 counts as owned even without a saved flag.
 				if (activeVehiclePrice == 0 || PlayerPrefs.GetInt ("Vehicle" + vehicleIndex) == 1) {
-					price.text = " ".ToString ();
+					price.text = " ";
 					Lock.gameObject.SetActive (false);
 				} else {
 					Lock.gameObject.SetActive (true);
@@ -119,13 +119,13 @@ public class Store : MonoBehaviour {
 				// Clears every bar before relighting. FuelSpecs needs at least as many children as
 				// EngineSpecs.
 				for (int j = 0; j < EngineSpecs.childCount; j++) {
-					EngineSpecs.GetChild(j).transform.GetChild(0).gameObject.SetActive(false);
-					FuelSpecs.GetChild(j).transform.GetChild(0).gameObject.SetActive(false);
+					EngineSpecs.GetChild(j).GetChild(0).gameObject.SetActive(false);
+					FuelSpecs.GetChild(j).GetChild(0).gameObject.SetActive(false);
 				}
 					
 				for (int j = 0; j < vehicleIndex + 2; j++) {
-					EngineSpecs.GetChild(j).transform.GetChild(0).gameObject.SetActive(true);
-					FuelSpecs.GetChild(j).transform.GetChild(0).gameObject.SetActive(true);
+					EngineSpecs.GetChild(j).GetChild(0).gameObject.SetActive(true);
+					FuelSpecs.GetChild(j).GetChild(0).gameObject.SetActive(true);
 				}
 
 				ActiveVehicle (vehicleIndex);
@@ -144,13 +144,13 @@ public class Store : MonoBehaviour {
 				}
 					
 				for (int j = 0; j < EngineSpecs.childCount; j++) {
-					EngineSpecs.GetChild(j).transform.GetChild(0).gameObject.SetActive(false);
-					FuelSpecs.GetChild(j).transform.GetChild(0).gameObject.SetActive(false);
+					EngineSpecs.GetChild(j).GetChild(0).gameObject.SetActive(false);
+					FuelSpecs.GetChild(j).GetChild(0).gameObject.SetActive(false);
 				}
 					
 				for (int j = 0; j < vehicleIndex + 2; j++) {
-					EngineSpecs.GetChild(j).transform.GetChild(0).gameObject.SetActive(true);
-					FuelSpecs.GetChild(j).transform.GetChild(0).gameObject.SetActive(true);
+					EngineSpecs.GetChild(j).GetChild(0).gameObject.SetActive(true);
+					FuelSpecs.GetChild(j).GetChild(0).gameObject.SetActive(true);
 				}
 					
 				ActiveVehicle (vehicleIndex);
@@ -279,7 +279,7 @@ public class Store : MonoBehaviour {
 	public void Chart(){
 		GetComponent<AudioSource> ().Play ();
 		Garage.gameObject.SetActive (false);
-		All3DObject.gameObject.SetActive (false);
+		All3DObject.SetActive (false);
 		HSUI.SetActive (true);
 		TSUI.SetActive (false);
 		GetComponent<HouseManager> ().enabled = true;

@@ -23,7 +23,6 @@ namespace UnityEngine
 	{
 		public string tag = "Untagged";
 		public readonly Transform transform;
-		public GameObject gameObject => this;
 		public bool activeSelf { get; private set; } = true;
 		readonly List<Component> components = new List<Component>();
 		internal bool kept;
